@@ -1,0 +1,67 @@
+using UnityEngine;
+
+public class AdApplovin : MonoBehaviour {
+
+	public string SDKKey;
+	private bool isReady;
+
+	// Use this for initialization
+	void Start () {
+		
+	
+	}
+
+
+	
+	// Update is called once per frame
+	void Update () {	
+
+	}
+
+	
+	
+	private void LoadVideo()
+	{
+	}
+	
+	/// <summary>
+	/// This method is private, but AdManager's SendMessage("ShowVideo") still reaches it.
+	/// </summary>
+	private void ShowVideo()
+	{
+		AppLovin.ShowRewardedInterstitial();
+	}
+
+
+	/// <summary>
+	/// Only these three event names change state, and the reward needs a scene object named
+	/// AdsSheep.
+	/// </summary>
+	public void onAppLovinEventReceived(string eventName){
+		Debug.Log( "AppLovin :: " + eventName );
+		
+		switch (eventName)
+		{
+		case "HIDDENREWARDED":
+			GameObject.Find("AdsSheep").GetComponent<AdsSheep>().CreateReward();
+			break;
+		case "LOADREWARDEDFAILED":
+			this.isReady = false;
+			break;
+		case "LOADED":
+			this.isReady = true;
+			break;
+		}
+	}
+
+	public bool isVideoReady()
+	{
+		if(AppLovin.IsIncentInterstitialReady()){
+			return true;
+		}
+
+		return AppLovin.IsIncentInterstitialReady();
+	}
+
+
+}
