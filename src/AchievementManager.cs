@@ -20,7 +20,7 @@ public class AchievementManager : MonoBehaviour
 	public void SetAchievement(int index) 
 	{
 		Social.ReportProgress (
-			"実績のID",
+			androidAchievementID[index],
 			100.0f,//(double progress)
 
 			//成功（true）／失敗（false）を戻り値とともに返す

@@ -7,6 +7,10 @@ public class AdApplovin : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		AppLovin.SetSdkKey(SDKKey);
+		AppLovin.SetListener(gameObject.name);
+		AppLovin.Initialize();
+		LoadVideo();
 		
 	
 	}
@@ -22,6 +26,7 @@ public class AdApplovin : MonoBehaviour {
 	
 	private void LoadVideo()
 	{
+		AppLovin.LoadRewardedInterstitial();
 	}
 	
 	/// <summary>
@@ -44,6 +49,7 @@ public class AdApplovin : MonoBehaviour {
 		{
 		case "HIDDENREWARDED":
 			GameObject.Find("AdsSheep").GetComponent<AdsSheep>().CreateReward();
+			LoadVideo();
 			break;
 		case "LOADREWARDEDFAILED":
 			this.isReady = false;

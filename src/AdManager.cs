@@ -179,6 +179,7 @@ public class AdManager : MonoBehaviour {
 		{
 			if(blackout.GetComponent<UnityEngine.UI.Image>().color.a != 0) return;
 		}
+		GameObject.Find("NendWebView").SendMessage("Show");
 	}
 
 	public void HideWebAd()

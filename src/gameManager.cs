@@ -177,6 +177,7 @@ public class gameManager : MonoBehaviour {
 				// menu, so taps on the menu's own buttons do not.
 				if (v.y > 0.42f && v.y < 0.8f) {
 					DeleteWindow();
+					return;
 				}
 			}
 
@@ -407,7 +408,7 @@ public class gameManager : MonoBehaviour {
 			if (PlayerPrefs.GetInt("isPush") == 1) {
 				isPush = true;
 			}else {
-				isPush = false;
+				SetIsPush(false);
 			}
 
 		}
@@ -467,6 +468,7 @@ public class gameManager : MonoBehaviour {
 		handManagerScript.Load();
 		trophyManagerScript.Load();
 		sheepManagerScript.Load();
+		if (PlayerPrefs.HasKey("sheepCount")) sheepManagerScript.ExecFromLoad();
 		// Set last so a SaveAll triggered during loading still bails out.
 		isLoad = true;
 	}

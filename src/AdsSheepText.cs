@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AdsSheepText : MonoBehaviour {
+
+	public Text text;
+
+	public void SetText(string setText) {
+		text.text = setText;
+	}
+}
