@@ -13,8 +13,8 @@ public static class Commands
 
 	public static void Run(string line)
 	{
-		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0 || w[0].StartsWith("#")) return;
+		string[] w = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return;
 		switch (w[0]) {
 			case "frames": Frames(int.Parse(w[1])); break;
 			case "tap": Host.Tap(Num(w[1]), Num(w[2])); Host.Frame(FrameTime); break;
@@ -99,6 +99,8 @@ public static class Commands
 		if (!t.gameObject.activeInHierarchy) return;
 		Text text = t.GetComponent<Text>();
 		if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine(path + ": " + text.text.Replace("\n", " "));
+		Image image = t.GetComponent<Image>();
+		if (image != null && image.enabled && Array.IndexOf(new[] { "AdsSheep", "FeverIcon", "TenseiPanel" }, t.name) >= 0) sb.AppendLine(path + ": shown");
 		BuildListNode node = t.GetComponent<BuildListNode>();
 		if (node != null) sb.AppendLine(path + ":" + (node.buttonGray.enabled ? " grey" : " buyable") + (node.markImageObj.enabled ? " !" : ""));
 		for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), path + "/" + (t.GetComponent<buildContent>() != null ? i.ToString() : t.GetChild(i).name), sb);

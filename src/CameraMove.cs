@@ -13,6 +13,7 @@ public class CameraMove : MonoBehaviour {
 	float startSize;
 	Vector3 targetPosition;
 	float targetSize;
+	bool isBuildMoveEnd;
 
 	void Awake() {
 		buildManagerScript = GameObject.Find("buildManager").GetComponent<buildManager>();
@@ -24,6 +25,18 @@ public class CameraMove : MonoBehaviour {
 	}
 
 	void Update() {
+		// 購入ではレベルが上がる前に呼ばれるので、枠はこのフレームで決める
+		if (isBuildMoveEnd) {
+			isBuildMoveEnd = false;
+			targetSize = startSize;
+			for (int i = buildManager.BUILD_INFO_MAX - 1; i >= 0; i--) {
+				if (buildManagerScript.GetLevel(i) > 0) {
+					targetSize = startSize * buildManagerScript.GetCameraMoveRate(i);
+					break;
+				}
+			}
+			targetPosition = startPosition + new Vector3(0, targetSize - startSize, 0);
+		}
 		float rate = Mathf.Clamp01(moveSpeed * Time.deltaTime);
 		cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, targetSize, rate);
 		transform.position = Vector3.Lerp(transform.position, targetPosition, rate);
@@ -31,13 +44,6 @@ public class CameraMove : MonoBehaviour {
 
 	// ビルドが建った時に呼ばれる
 	public void OnisBuildMoveEnd() {
-		targetSize = startSize;
-		for (int i = buildManager.BUILD_INFO_MAX - 1; i >= 0; i--) {
-			if (buildManagerScript.GetLevel(i) > 0) {
-				targetSize = startSize * buildManagerScript.GetCameraMoveRate(i);
-				break;
-			}
-		}
-		targetPosition = startPosition + new Vector3(0, targetSize - startSize, 0);
+		isBuildMoveEnd = true;
 	}
 }

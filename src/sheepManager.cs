@@ -121,7 +121,7 @@ public class sheepManager : MonoBehaviour {
         if (a)
         {
             //減らす数
-            int h = maxLv - sheepMax;
+            int h = sheepCount - sheepMax;
 
             int hitCount = 0;
             //見つけたオブジェを取得
