@@ -918,6 +918,8 @@ public class sheep : MonoBehaviour {
     /// </summary>
     void SetTextureDirec(float direcX)
     { 
+        // 左向きならテクスチャを左右反転
+        GetComponent<Renderer>().material.mainTextureScale = new Vector2(direcX < 0.0f ? -1.0f : 1.0f, 1.0f);
     }
     
     void SetID(int id)

@@ -259,10 +259,12 @@ namespace UnityEngine
 			name = source.name;
 			color = source.color;
 			mainTexture = source.mainTexture;
+			mainTextureScale = source.mainTextureScale;
 		}
 
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureScale { get; set; } = new Vector2(1, 1);
 	}
 
 	public class Texture : Object {}
