@@ -4,11 +4,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class JobTests
 {
-	static createSheep Sheep { get { return Play.Get<createSheep>("gameManager"); } }
-	static gameManager Game { get { return Play.Get<gameManager>("gameManager"); } }
 	static buildManager Builds { get { return Play.Get<buildManager>("buildManager"); } }
 
 	static void Tap(int n, int x = 320, int y = 300)
@@ -21,20 +20,9 @@ public class JobTests
 		Commands.Run("press " + line);
 	}
 
-	static void Open(string button)
-	{
-		Press("Canvas/" + button + " OnClick");
-		Commands.Frames(2);
-	}
-
 	static void Close()
 	{
 		Press("Canvas/CloseButton TapCloseButton");
-	}
-
-	static BuildListNode Row(string menu, int i)
-	{
-		return Commands.Resolve("MenuCreateObj/" + menu + "(Clone)/" + i).GetComponent<BuildListNode>();
 	}
 
 	static int Count(string parent, string name)

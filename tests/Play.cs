@@ -39,6 +39,21 @@ public class Play : IDisposable
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	public static createSheep Sheep { get { return Get<createSheep>("gameManager"); } }
+	public static gameManager Game { get { return Get<gameManager>("gameManager"); } }
+
+	// Opens a menu by its button and lets the rows fill and update.
+	public static void Open(string button)
+	{
+		Commands.Run("press Canvas/" + button + " OnClick");
+		Commands.Frames(2);
+	}
+
+	public static BuildListNode Row(string menu, int i)
+	{
+		return Commands.Resolve("MenuCreateObj/" + menu + "(Clone)/" + i).GetComponent<BuildListNode>();
+	}
+
 	public static string Text(string name)
 	{
 		return Get<UnityEngine.UI.Text>(name).text;

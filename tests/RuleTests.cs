@@ -7,11 +7,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class RuleTests
 {
-	static createSheep Sheep { get { return Play.Get<createSheep>("gameManager"); } }
-	static gameManager Game { get { return Play.Get<gameManager>("gameManager"); } }
 	static sheepManager Flock { get { return Play.Get<sheepManager>("sheepManager"); } }
 
 	// A game past the login window, its buildings placed.
@@ -22,20 +21,9 @@ public class RuleTests
 		return p;
 	}
 
-	static void Open(string button)
-	{
-		Commands.Run("press Canvas/" + button + " OnClick");
-		Commands.Frames(1);
-	}
-
 	static void Buy(string menu, int row, int times = 1)
 	{
 		for (int i = 0; i < times; i++) Commands.Run("press MenuCreateObj/" + menu + "(Clone)/" + row + " Buy");
-	}
-
-	static BuildListNode Row(string menu, int row)
-	{
-		return Commands.Resolve("MenuCreateObj/" + menu + "(Clone)/" + row).GetComponent<BuildListNode>();
 	}
 
 	[Fact]
@@ -51,8 +39,9 @@ public class RuleTests
 		Assert.Equal((963m, "33"), (Sheep.sheepCount, Row("BuildMenu", 0).costText.text));
 		Open("HandButton");
 		Assert.Equal(new[] { "15", "90" }, new[] { Row("HandMenu", 0).costText.text, Row("HandMenu", 1).costText.text });
+		decimal before = Sheep.sheepCount;
 		Buy("HandMenu", 1);
-		Assert.Equal((873m, "131"), (Sheep.sheepCount, Row("HandMenu", 1).costText.text));
+		Assert.Equal((before - 90, "131"), (Sheep.sheepCount, Row("HandMenu", 1).costText.text));
 	}
 
 	[Theory]
