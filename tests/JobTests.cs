@@ -132,9 +132,11 @@ public class JobTests
 		Close();
 		Assert.Null(GameObject.Find(menu + "(Clone)"));
 		Open(button);
+		int flock = Play.Get<sheepManager>("sheepManager").sheepCount;
 		Tap(1, 320, 568);
 		if (band) Assert.Null(GameObject.Find(menu + "(Clone)"));
 		Assert.Equal(0, Sheep.GetTapNum());
+		Assert.Equal(flock, Play.Get<sheepManager>("sheepManager").sheepCount);
 	}
 
 	[Fact]
