@@ -16,7 +16,7 @@ public static class Commands
 		string[] w = line.Split('#')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
 		switch (w[0]) {
-			case "frames": Frames(int.Parse(w[1])); break;
+			case "frames": Frames(int.Parse(w[1]), w.Length > 2 ? Num(w[2]) : FrameTime); break;
 			case "tap": Host.Tap(Num(w[1]), Num(w[2])); Host.Frame(FrameTime); break;
 			case "press": Press(w[1], w[2], w.Length > 3 ? string.Join(" ", w, 3, w.Length - 3) : null); break;
 			case "pause": Host.Pause(); break;
@@ -27,9 +27,9 @@ public static class Commands
 		}
 	}
 
-	public static void Frames(int n)
+	public static void Frames(int n, float dt = FrameTime)
 	{
-		for (int i = 0; i < n; i++) Host.Frame(FrameTime);
+		for (int i = 0; i < n; i++) Host.Frame(dt);
 	}
 
 	static float Num(string s)
@@ -38,10 +38,13 @@ public static class Commands
 	}
 
 	// What a wired UI button does: SendMessage(method, value) to the object at the path, the value read as the
-	// receiver's parameter type. A button wired to GameObject.SetActive sets the object's active flag.
+	// receiver's parameter type. A button wired to GameObject.SetActive sets the object's active flag. A shop row's
+	// grey image covers its button, so a Buy there is the cover's click: CreateTarineText ("Not enough!").
 	public static void Press(string path, string method, string value)
 	{
 		GameObject go = Resolve(path);
+		BuildListNode row = go.GetComponent<BuildListNode>();
+		if (method == "Buy" && row != null && row.buttonGray.enabled) method = "CreateTarineText";
 		if (method == "SetActive") {
 			go.SetActive(bool.Parse(value));
 			return;
@@ -101,6 +104,7 @@ public static class Commands
 		if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine(path + ": " + text.text.Replace("\n", " "));
 		Image image = t.GetComponent<Image>();
 		if (image != null && image.enabled && Array.IndexOf(new[] { "AdsSheep", "FeverIcon", "TenseiPanel" }, t.name) >= 0) sb.AppendLine(path + ": shown");
+		if (t.GetComponent<SmokeEffect>() != null && t.GetComponent<Renderer>().enabled) sb.AppendLine(path + ": shown");
 		BuildListNode node = t.GetComponent<BuildListNode>();
 		if (node != null) sb.AppendLine(path + ":" + (node.buttonGray.enabled ? " grey" : " buyable") + (node.markImageObj.enabled ? " !" : ""));
 		for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), path + "/" + (t.GetComponent<buildContent>() != null ? i.ToString() : t.GetChild(i).name), sb);

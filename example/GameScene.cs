@@ -140,7 +140,7 @@ public static class GameScene
 		}
 
 		// Buildings: a base with a "Build" child that lights up, and its smoke effect.
-		GameObject smoke = Prefab(Obj("SmokeEffectGrp"));
+		GameObject smoke = Prefab(Smoke(null));
 		build.gameManagerScript = game;
 		build.adsManagerScript = ads;
 		build.trophyManagerScript = trophy;
@@ -157,22 +157,22 @@ public static class GameScene
 			build.feverTimingInfo[i] = new buildManager.FeverTimingInfo { startTiming = 10, timingChangeLv = buildManager.BUILD_LEVEL_MAX };
 			build.buildCreateSnsWindow[i] = new buildManager.BuildCreateSnsInfo { snsText = "I built a " + buildNames[i] + " on my sheep planet!", isCreateSnsWindow = i % 3 == 1 };
 			build.menuIconSprite[i] = new Sprite();
-			GameObject b = Prefab(Obj("BuildBase" + i));
+			GameObject b = Obj("BuildBase" + i);
 			b.transform.position = centre + Quaternion.Euler(0, 0, 60 - i * 12) * new Vector3(0, 1900, 0);
 			GameObject lit = Obj("Build", b.transform);
 			MeshRenderer mesh = lit.AddComponent<MeshRenderer>();
 			mesh.enabled = false;
 			mesh.material.color = new Color(1, 1, 1, 0);
 			lit.AddComponent<BuildColorMove>().enabled = false;
-			Obj("SmokeEffectGrp", lit.transform);
-			build.buildObjBase[i] = b;
+			Smoke(lit.transform);
+			build.buildObjBase[i] = Prefab(b);
 		}
 
-		// Hands: the first one is owned from the start, as TenseiReset leaves it.
+		// Hands: the first one is owned (and so first bought) from the start, as TenseiReset leaves it.
 		hand.gameManagerScript = game;
 		hand.adsManagerScript = ads;
 		for (int i = 0; i < handManager.HAND_INFO_MAX; i++) {
-			hand.handInfo[i] = new handManager.HandInfo { add = (ulong)Math.Round(Math.Pow(5, i)), level = i == 0 ? 1UL : 0, skillID = 10 + i, cost = (ulong)(10 * Math.Pow(9, i)) };
+			hand.handInfo[i] = new handManager.HandInfo { add = (ulong)Math.Round(Math.Pow(5, i)), level = i == 0 ? 1UL : 0, isFirstBuild = i == 0, skillID = 10 + i, cost = (ulong)(10 * Math.Pow(9, i)) };
 			hand.feverTimingInfo[i] = new handManager.FeverTimingInfo { startTiming = 10, timingChangeLv = handManager.HAND_LEVEL_MAX };
 			hand.menuIconSprite[i] = new Sprite();
 		}
@@ -324,6 +324,15 @@ public static class GameScene
 		n.notTextPrefab = Fading("NotText", "Not enough!");
 		if (type == BuildListNode.ShopType.SHOP_SKILL) Img("Lock", row.transform, true);
 		return row.GetComponent<RectTransform>();
+	}
+
+	// The smoke effect, hidden until its building is bought.
+	static GameObject Smoke(Transform parent)
+	{
+		GameObject s = Obj("SmokeEffectGrp", parent);
+		s.AddComponent<MeshRenderer>().enabled = false;
+		s.AddComponent<SmokeEffect>();
+		return s;
 	}
 
 	// A panel prefab with one line of text.

@@ -95,7 +95,7 @@ public class AdsSheep : MonoBehaviour {
 			adsManagerScript.SetLoadingFever();
 			isFeverWait = false;
 		} else {
-			for (int i = 0; i < rewardHornNum; i++) {
+			for (int i = GetGoldHornNum(rewardHornNum); i > 0; i--) {
 				GameObject sObject = Instantiate(goldHornPrefab);
 				sObject.transform.SetParent(GameObject.Find("Canvas").transform, false);
 			}
@@ -105,14 +105,26 @@ public class AdsSheep : MonoBehaviour {
 		adsExecManagerScript.StartExec(GetTvLevel());
 	}
 
-	// TVスキルのレベルで次の登場までの時間が決まる
-	int GetTvLevel() {
+	// 種類でスキルを探す(なければ-1)
+	int FindSkill(skillManager.SkillType type) {
 		for (int i = 0; i < skillManager.SKILL_INFO_MAX; i++) {
-			if (skillManagerScript.GetType(i) == skillManager.SkillType.TV) {
-				return (int)skillManagerScript.GetLevel(i);
+			if (skillManagerScript.GetType(i) == type) {
+				return i;
 			}
 		}
-		return 0;
+		return -1;
+	}
+
+	// TVスキルのレベルで次の登場までの時間が決まる
+	int GetTvLevel() {
+		int id = FindSkill(skillManager.SkillType.TV);
+		return id < 0 ? 0 : (int)skillManagerScript.GetLevel(id);
+	}
+
+	// 金の角スキルの倍率をかけた角の数(切り捨て)
+	int GetGoldHornNum(int num) {
+		int id = FindSkill(skillManager.SkillType.GOLD_HORN);
+		return id < 0 ? num : (int)(num * skillManagerScript.GetMultiValue(id));
 	}
 
 	public void OnIsFeverIcon() {
@@ -121,10 +133,10 @@ public class AdsSheep : MonoBehaviour {
 	}
 
 	public int GetLoginHornNumMin() {
-		return loginHornNumMin;
+		return GetGoldHornNum(loginHornNumMin);
 	}
 
 	public int GetSnsGoldHornRandomNum(bool max) {
-		return max ? snsGoldHornMax : snsGoldHornMin;
+		return GetGoldHornNum(max ? snsGoldHornMax : snsGoldHornMin);
 	}
 }

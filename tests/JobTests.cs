@@ -150,8 +150,12 @@ public class JobTests
 		Assert.False(Row("BuildMenu", 1).buttonGray.enabled);
 		Assert.True(Row("BuildMenu", 1).markImageObj.enabled);
 		Assert.True(Row("BuildMenu", 2).buttonGray.enabled);
+		Press("MenuCreateObj/BuildMenu(Clone)/2 Buy");
+		Assert.Equal((0UL, 1), (Builds.GetLevel(2), Count("Canvas", "NotText(Clone)")));
 		Press("MenuCreateObj/BuildMenu(Clone)/1 Buy");
 		Assert.Equal(0, Sheep.sheepCount);
+		Transform build = Commands.Resolve("Planet/BuildBase1(Clone)/Build").transform;
+		Assert.True(build.Find("SmokeEffectGrp").GetComponent<MeshRenderer>().enabled);
 		Assert.Equal(132, Sheep.GetConsumeSheepCount());
 		Assert.Equal(1UL, Builds.GetLevel(1));
 		Assert.Equal(0, Play.Get<sheepManager>("sheepManager").sheepCount);
@@ -160,7 +164,9 @@ public class JobTests
 		Assert.Equal("5", Play.Text("SheepPerSecText"));
 		Assert.True(Row("BuildMenu", 1).buttonGray.enabled);
 		Assert.False(Row("BuildMenu", 1).markImageObj.enabled);
-		MeshRenderer lit = Commands.Resolve("Planet/BuildBase1(Clone)/Build").GetComponent<MeshRenderer>();
+		Assert.Null(build.Find("SmokeEffectGrp"));
+		Assert.DoesNotContain(p.Log, l => l.Contains("has no receiver"));
+		MeshRenderer lit = build.GetComponent<MeshRenderer>();
 		Assert.True(lit.enabled);
 		Assert.Equal(1f, lit.material.color.a);
 		Assert.Equal(568f * 1.1f, Camera.main.orthographicSize, 2);
@@ -206,6 +212,18 @@ public class JobTests
 		Assert.Equal("20", Play.Text("SheepPerSecText"));
 	}
 
+	// Level 1 of the gold-horn skill (2x): the login bonus pays 6 instead of 3, a video 10 instead of 5.
+	[Fact]
+	public void Job08_GoldHornSkillDoublesRewards()
+	{
+		using var p = new Play();
+		Play.Get<skillManager>("skillManager").skillInfo[21].level = 1;
+		Close();
+		Assert.Equal(6, Count("Canvas", "GoldHorn(Clone)"));
+		Press("Canvas/AdsSheep TapAdsSheep");
+		Assert.Equal(16, Count("Canvas", "GoldHorn(Clone)"));
+	}
+
 	[Fact]
 	public void Job09_Trophies()
 	{
@@ -213,6 +231,7 @@ public class JobTests
 		Close();
 		foreach (string b in new[] { "BuildButton", "HandButton", "SkillButton", "OptionButton", "TrophyButton" }) Open(b);
 		Assert.True(Row("TrophyMenu", 0).markImageObj.enabled);
+		Assert.True(Row("TrophyMenu", 2).markImageObj.enabled);
 		Press("MenuCreateObj/TrophyMenu(Clone)/0 Buy");
 		Assert.Equal("Open 2", Row("TrophyMenu", 0).nameText.text);
 		for (int i = 0; i < 4; i++) Press("MenuCreateObj/TrophyMenu(Clone)/0 Buy");
@@ -245,6 +264,7 @@ public class JobTests
 		Assert.Equal("Own 7 kinds of building to be reborn", Row("SkillMenu", 0).explanationText.text);
 		Assert.Equal(0m, Builds.GetTotalAddPerSec());
 		Assert.False(Commands.Resolve("Planet/BuildBase0(Clone)/Build").GetComponent<MeshRenderer>().enabled);
+		Assert.NotNull(Commands.Resolve("Planet/BuildBase0(Clone)/Build/SmokeEffectGrp").GetComponent<SmokeEffect>());
 		Assert.Equal(1, Sheep.sheepCount);
 		Assert.Equal(1, Sheep.GetTenseiNum());
 		Assert.Equal(0f, GameObject.Find("Planet").transform.eulerAngles.z);
@@ -312,8 +332,7 @@ public class JobTests
 		Commands.Frames(70);
 		Assert.Equal(10, flock.sheepCount);
 		Assert.Equal(10, GameObject.FindGameObjectsWithTag("Sheep").Count(s => !s.GetComponent<sheep>().GetIsDelete()));
-		Host.Frame(60f);
-		Commands.Frames(1);
+		p.Run("frames 1 60", "frames 1");
 		Assert.Contains(p.Log.Skip(log), l => l.StartsWith("♪ sheep_"));
 		Assert.Equal(500, flock.sheepMax);
 		Assert.Equal(10, GameObject.FindGameObjectsWithTag("Sheep").Count(s => !s.GetComponent<sheep>().GetIsDelete()));

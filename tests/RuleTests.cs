@@ -115,9 +115,7 @@ public class RuleTests
 		Buy("TrophyMenu", 0);
 		Commands.Frames(60);
 		Assert.Equal((9999, "9999"), (Game.goldHornNum, Play.Text("GoldHornNumText")));
-		Game.goldHornNum = 2;
-		Open("SkillButton");
-		Buy("SkillMenu", 1);
+		Game.AddGoldHornNum(-10000);
 		Assert.Equal((0, "0"), (Game.goldHornNum, Play.Text("GoldHornNumText")));
 	}
 
