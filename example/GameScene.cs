@@ -253,7 +253,6 @@ public static class GameScene
 		ad.interstitial = new[] { new AdManager.AdInfo { AdObj = nend.gameObject, weight = 1, iOS = true, Android = true } };
 
 		adsSheep.goldHornPrefab = goldHorn;
-		foreach (buildButton b in buttons) b.trophyManagerScript = trophy;
 
 		create.sheepCountText = sheepCountText;
 		create.sheepPerSecText = sheepPerSecText;

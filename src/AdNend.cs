@@ -31,6 +31,13 @@ public class AdNend : MonoBehaviour {
 
 	
 	}
+
+	// シングルトンから登録を外す
+	void OnDestroy() {
+		NendUnityPlugin.AD.NendAdInterstitial.Instance.AdLoaded -= OnFinishLoadInterstitialAd;
+		NendUnityPlugin.AD.NendAdInterstitial.Instance.AdShown -= OnShowInterstitialAd;
+		NendUnityPlugin.AD.NendAdInterstitial.Instance.AdClicked -= OnClickInterstitialAd;
+	}
 	
 	/// <summary>
 	/// The name matches the ShowInterstitial message that AdManager sends to interstitial objects.

@@ -139,7 +139,7 @@ public class BuildListNode : MonoBehaviour {
                 break;
             case ShopType.SHOP_SKILL:
                 targetCost = skillManagerScript.GetCost(ID, (int)skillManagerScript.GetLevel(ID));
-                sliderValue = currentCost / targetCost;
+                sliderValue = gameManagerScript.GetGoldHornNum() / targetCost;
                 break;
             case ShopType.TROPHY:
                 targetCost = trophyManagerScript.CalcTrophyCost(ID);
@@ -819,11 +819,11 @@ public class BuildListNode : MonoBehaviour {
     // Note:天正の実効メソッド
     public void SetRemoval()
     {
-        // 天正LVを上げる
-        skillManagerScript.AddTenseiLevel();
-
         // ゴールドホーン数を減らす
         gameManagerScript.AddGoldHornNum(-skillManagerScript.GetTenseiLevelUpCost());
+
+        // 天正LVを上げる
+        skillManagerScript.AddTenseiLevel();
         // 転生量を上げる
         createSheepScript.AddTenseiNum();
         // タップ関連を全て初期化する
@@ -941,6 +941,8 @@ public class BuildListNode : MonoBehaviour {
                     SetNameText(trophyManagerScript.GetName(ID));
                     SetCompleteImage();
                     soundManagerScript.PlaySE(SoundManager.SE.BUTTON_OK);
+                    // 広告タイミングチェック
+                    trophyManagerScript.CheckAdTiming();
                 }
                 break;
         }

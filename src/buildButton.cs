@@ -36,6 +36,7 @@ public class buildButton : MonoBehaviour {
             handManagerScript = GameObject.Find("handManager").GetComponent<handManager>();
             buildManagerScript = GameObject.Find("buildManager").GetComponent<buildManager>();
             adsSheepScript = GameObject.Find("AdsSheep").GetComponent<AdsSheep>();
+            trophyManagerScript = GameObject.Find("TrophyManager").GetComponent<TrophyManager>();
         }
 
 	}

@@ -63,7 +63,7 @@ public class createSheep : MonoBehaviour
     // 1フレームごとの処理
     void Update()
     {
-        // Time is gathered only on the branch where timeSpeed is 0.
+        // Time is kept only while timeSpeed is 0; the other branch clears it.
         time += gameManager.deltaTime;
 
         //秒間加算量取得
@@ -103,6 +103,7 @@ public class createSheep : MonoBehaviour
             // length.
             sheepCount += tempAutoPerSec * (decimal)gameManagerScript.timeSpeed;
             sumSheepCount += tempAutoPerSec * (decimal)gameManagerScript.timeSpeed;
+            time = 0;
         }
 
         // テキストアップデート

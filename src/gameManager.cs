@@ -144,7 +144,7 @@ public class gameManager : MonoBehaviour {
 		GameObject.Find("AdsSheep").GetComponent<AdsSheep>().ShowMove();
 		// Records today as claimed; Load compares against this to decide whether to open the login
 		// window again.
-		PlayerPrefs.SetInt("Day", DateTime.Now.Date.Day);
+		PlayerPrefs.SetInt("Day", (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay));
 	}
 	
 
@@ -419,7 +419,7 @@ public class gameManager : MonoBehaviour {
 			//作ってフラグをオン
 			isCreateLoginWindow = true;
 			//		ロードは記録されるタイミングで行われているんだよ
-		}else if (PlayerPrefs.GetInt("Day") != DateTime.Now.Date.Day) {
+		}else if (PlayerPrefs.GetInt("Day") != (int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay)) {
 			isCreateLoginWindow = true;
 		}else {
 			GameObject.Find("AdsSheep").GetComponent<AdsSheep>().ShowMove();

@@ -300,7 +300,7 @@ public class sheepManager : MonoBehaviour {
         }
         else
         {
-            int i = 0;
+            int i = UnityEngine.Random.Range(0, bornList.Length);
 
             //出現位置指定
             born = bornList[i].transform.position;
@@ -347,7 +347,7 @@ public class sheepManager : MonoBehaviour {
         }
         else
         {
-            int i = 0;
+            int i = UnityEngine.Random.Range(0, bornList.Length);
 
             //出現位置指定
             born = bornList[i].transform.position;

@@ -243,7 +243,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects)
 			{
 				g.destroyed = true;
-				foreach (Component c in g.components) c.destroyed = true;
+				foreach (Component c in g.components) Gone(c);
 			}
 			objects.Clear();
 			invokes.Clear();
@@ -414,17 +414,24 @@ namespace UnityEngine
 			}
 			else if (o is Component c)
 			{
-				c.destroyed = true;
+				Gone(c);
 				c.go.components.Remove(c);
 			}
 			else o.destroyed = true;
+		}
+
+		// destroyed, with OnDestroy for a script that woke
+		static void Gone(Component c)
+		{
+			c.destroyed = true;
+			if (c is MonoBehaviour mb && mb.awoke) Call(mb, "OnDestroy");
 		}
 
 		static void KillTree(GameObject g)
 		{
 			g.destroyed = true;
 			objects.Remove(g);
-			foreach (Component c in g.components) c.destroyed = true;
+			foreach (Component c in g.components) Gone(c);
 			foreach (Transform c in g.transform.children) KillTree(c.go);
 		}
 

@@ -210,6 +210,9 @@ public class JobTests
 		Assert.Equal("Grass x 2x", row.explanationText.text);
 		Commands.Frames(1);
 		Assert.Equal("20", Play.Text("SheepPerSecText"));
+		Game.goldHornNum = 4;
+		Commands.Frames(1);
+		Assert.Equal(0.5f, row.sliderObj.value);
 	}
 
 	// Level 1 of the gold-horn skill (2x): the login bonus pays 6 instead of 3, a video 10 instead of 5.
@@ -439,7 +442,7 @@ public class JobTests
 		Assert.False(PlayerPrefs.HasKey("Day"));
 		Close();
 		Assert.Null(GameObject.Find("AdsPanel"));
-		Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("Day"));
+		Assert.Equal((int)(DateTime.Now.Date.Ticks / TimeSpan.TicksPerDay), PlayerPrefs.GetInt("Day"));
 		Assert.Equal(3, Count("Canvas", "GoldHorn(Clone)"));
 		Host.Frame(1f);
 		Assert.Equal("103", Play.Text("GoldHornNumText"));

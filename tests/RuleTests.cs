@@ -103,6 +103,13 @@ public class RuleTests
 			last = Sheep.sheepCount;
 		}
 		Assert.Equal(3.0m, last - start);
+		Game.timeSpeed = 1;
+		Host.Frame(1f);
+		Host.Frame(0.05f);
+		Game.timeSpeed = 0;
+		last = Sheep.sheepCount;
+		Host.Frame(0.05f);
+		Assert.Equal(last, Sheep.sheepCount);
 	}
 
 	[Fact]
@@ -216,7 +223,7 @@ public class RuleTests
 	{
 		using Play p = Started();
 		p.Run("pause");
-		PlayerPrefs.SetInt("Day", DateTime.Now.AddDays(-daysAgo).Day);
+		PlayerPrefs.SetInt("Day", (int)(DateTime.Now.Date.AddDays(-daysAgo).Ticks / TimeSpan.TicksPerDay));
 		p.Start();
 		Assert.Equal(window, GameObject.Find("AdsPanel") != null);
 		Assert.Equal(!window, Commands.Resolve("Canvas/AdsSheep").GetComponent<Image>().enabled);
