@@ -159,9 +159,8 @@ public class BuildListNode : MonoBehaviour {
                         buildNum++;
                     }
                 }
-                // The decimal cast keeps this from being integer division. For example, 3 active
-                // buildings of 5 required gives 0.6, not 0.
-                sliderValue += (decimal)buildNum / targetCost;
+                // For example, 3 active buildings of 5 required gives 0.6.
+                sliderValue += buildNum / targetCost;
                 break;
         }
 
@@ -1039,7 +1038,7 @@ public class BuildListNode : MonoBehaviour {
         pos.y *= 1136.0f;
         pos.x -= 320.0f;
         pos.y -= 568.0f;
-        GameObject obj = Instantiate(notTextPrefab, pos, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(notTextPrefab, pos, Quaternion.identity);
         // With worldPositionStays set to false, pos becomes the local position under Canvas.
         obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
     }

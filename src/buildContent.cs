@@ -36,7 +36,7 @@ public class buildContent : MonoBehaviour {
 				// Help is shown once the count of owned buildings reaches the unlock limit of the
 				// first skill.
 				if(hasBuildNum >= GameObject.Find("skillManager").GetComponent<skillManager>().GetLimitBuildNum(0)){
-					GameObject skillHelp = Instantiate(skillHelpPrefab) as GameObject;
+					GameObject skillHelp = Instantiate(skillHelpPrefab);
 					skillHelp.transform.SetParent(GameObject.Find("Canvas").transform, false);
 					PlayerPrefs.SetInt("SkillHelp",1);
 				} 

@@ -104,7 +104,7 @@ public class buildManager : MonoBehaviour
         for (int i = 0; i < BUILD_INFO_MAX; ++i)
         {
             // 無から生み出す
-            buildObjInstance[i] = (GameObject)Instantiate(buildObjBase[i]);
+            buildObjInstance[i] = Instantiate(buildObjBase[i]);
             // 親子設定
 			if(i != (BUILD_INFO_MAX - 1))
 			{
@@ -143,7 +143,7 @@ public class buildManager : MonoBehaviour
                     // Entries are rounded up with Ceiling, so every entry after level 0 is a whole
                     // number. The exponent is n + 1, which makes growth speed up with level, and a
                     // large rate A can overflow decimal near the top levels.
-                    tempSetCost = (System.Math.Ceiling(PowerDecimal((decimal)gameManagerScript.GetSheepRateA(), (decimal)n + 1) * buildInfo[i].costList[n-1] + (decimal)buildInfo[i].costList[n-1] * (decimal)gameManagerScript.GetSheepRateB()));
+                    tempSetCost = System.Math.Ceiling(PowerDecimal((decimal)gameManagerScript.GetSheepRateA(), n + 1) * buildInfo[i].costList[n-1] + buildInfo[i].costList[n-1] * (decimal)gameManagerScript.GetSheepRateB());
                 }
 
                 buildInfo[i].costList[n] = tempSetCost;
@@ -254,7 +254,7 @@ public class buildManager : MonoBehaviour
         {
             Destroy(informationData);
         }
-        informationData = (GameObject)Instantiate(informationPrehab);
+        informationData = Instantiate(informationPrehab);
         informationData.transform.SetParent(GameObject.Find("Canvas").transform, false);
         informationData.GetComponent<InformationText>().SetText(id);
     }
@@ -271,7 +271,7 @@ public class buildManager : MonoBehaviour
         {
             for (int i = 0; i < BUILD_INFO_MAX; ++i)
             {
-                decimal temp = (decimal)buildInfo[i].add * (decimal)buildInfo[i].level;
+                decimal temp = (decimal)buildInfo[i].add * buildInfo[i].level;
                 decimal mul = (decimal)skillManagerScript.GetMultiValue(buildInfo[i].skillID);
 
 				if(!adsManagerScript.GetIsFever())
@@ -293,7 +293,7 @@ public class buildManager : MonoBehaviour
         }
         else
         {
-            decimal temp = (decimal)buildInfo[id].add * (decimal)buildInfo[id].level;
+            decimal temp = (decimal)buildInfo[id].add * buildInfo[id].level;
             decimal mul = (decimal)skillManagerScript.GetMultiValue(buildInfo[id].skillID);
 
 			if(!adsManagerScript.GetIsFever())
@@ -353,7 +353,7 @@ public class buildManager : MonoBehaviour
 				// エフェクトが消えていたら再度生み出す
 				if(buildObjInstance[i].transform.FindChild("Build").transform.FindChild("SmokeEffectGrp") == null)
 				{
-					GameObject SmokeEffectGrp = (GameObject)Instantiate(smokeEffectGrpPrefab);
+					GameObject SmokeEffectGrp = Instantiate(smokeEffectGrpPrefab);
 					SmokeEffectGrp.name = "SmokeEffectGrp";
 					SmokeEffectGrp.transform.SetParent(buildObjInstance[i].transform.FindChild("Build").transform);
 					SmokeEffectGrp.transform.localPosition = smokeEffectPos[i];
@@ -447,7 +447,7 @@ public class buildManager : MonoBehaviour
                 if (isReviewCreate == false)
                 {
                     // SNSウィンドウの生み出し
-                    panelData = (GameObject)Instantiate(snsPanelPrefab);
+                    panelData = Instantiate(snsPanelPrefab);
                     panelData.transform.SetParent(GameObject.Find("Canvas").transform, false);
 					// ユニティ側でその名前を取得してこないとやろうとしていることが出来ないのでそのままにしています
 					panelData.name = "ReviewPanel";
@@ -455,13 +455,13 @@ public class buildManager : MonoBehaviour
                 else
                 {
                     // レビューウィンドウの生み出し
-                    panelData = (GameObject)Instantiate(reviewPanelPrefab);
+                    panelData = Instantiate(reviewPanelPrefab);
                     panelData.transform.SetParent(GameObject.Find("Canvas").transform, false);
 					// ユニティ側でその名前を取得してこないとやろうとしていることが出来ないのでそのままにしています
 					panelData.name = "ReviewPanel";
 
 					// レビューウィンドウにテキストも作って表示してしまう
-					GameObject TEMP = (GameObject)Instantiate(adsTextPrefab);
+					GameObject TEMP = Instantiate(adsTextPrefab);
 					TEMP.transform.SetParent(panelData.transform, false);
 					// Places the ad text 204 units below the panel center.
 					TEMP.transform.localPosition -= new Vector3(0, 204, 0);

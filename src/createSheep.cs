@@ -101,8 +101,8 @@ public class createSheep : MonoBehaviour
         {
             // Otherwise each frame adds timeSpeed seconds' worth of income, whatever the frame
             // length.
-            sheepCount += tempAutoPerSec * (decimal)gameManagerScript.timeSpeed;
-            sumSheepCount += tempAutoPerSec * (decimal)gameManagerScript.timeSpeed;
+            sheepCount += tempAutoPerSec * gameManagerScript.timeSpeed;
+            sumSheepCount += tempAutoPerSec * gameManagerScript.timeSpeed;
             time = 0;
         }
 
@@ -208,7 +208,7 @@ public class createSheep : MonoBehaviour
         TapPosition.y -= 568;
         TapPosition.y += 100;
 
-        GameObject tapTextObj = (GameObject)Instantiate(tapAddTextPrefab, TapPosition, Quaternion.identity);
+        GameObject tapTextObj = Instantiate(tapAddTextPrefab, TapPosition, Quaternion.identity);
         tapTextObj.transform.SetParent(GameObject.Find("Canvas").transform, false);
 
         // タップした数を増やしちゃう

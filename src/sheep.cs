@@ -88,7 +88,7 @@ public class sheep : MonoBehaviour {
         // below measure only the x/y offset from the centre.
         planetCenter.z = myTransform.position.z;
 
-		sheepManagerScript = GameObject.Find("sheepManager").GetComponent<sheepManager>() as sheepManager;
+		sheepManagerScript = GameObject.Find("sheepManager").GetComponent<sheepManager>();
 
         // The chosen state's Set method fills in movePower. It is cleared first so no value
         // carries over into the first action.

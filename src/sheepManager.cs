@@ -54,11 +54,11 @@ public class sheepManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        execManager = GameObject.Find("SheepExecManager").GetComponent<ExecManager>() as ExecManager;
+        execManager = GameObject.Find("SheepExecManager").GetComponent<ExecManager>();
         execManager.SetExecObject(gameObject);
         execManager.StartExec(0);
 
-        createSheepScript = GameObject.Find("gameManager").GetComponent<createSheep>() as createSheep;
+        createSheepScript = GameObject.Find("gameManager").GetComponent<createSheep>();
         SheepGrp = GameObject.Find ("SheepGrp");
 
 	}
@@ -73,7 +73,7 @@ public class sheepManager : MonoBehaviour {
             CheckLimit();
 
             //羊の数から声のWAITを変える
-            float t = ((float)sheepCount / (float)sheepMax);
+            float t = ((float)sheepCount / sheepMax);
             t = 1.0f - t + 0.25f;
             sheepVoicdTime -= Time.deltaTime;
             if (sheepVoicdTime < 0.0f)
@@ -233,7 +233,7 @@ public class sheepManager : MonoBehaviour {
         {
             // killRate ≤ 1 is a fraction of the live count, rounded down: 0.3 of 25 removes 7. Any
             // value above 1 removes all of them.
-            decimal deleteNum = (decimal)sheepCount * killRate;
+            decimal deleteNum = sheepCount * killRate;
 
             //減らした数
             int hitCount = 0;
@@ -411,7 +411,7 @@ public class sheepManager : MonoBehaviour {
         }
 
         //生成
-        GameObject obj = Instantiate(sheepPrefab[searchId], createPosition, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(sheepPrefab[searchId], createPosition, Quaternion.identity);
 
         //生成された物の親をセット
         obj.transform.SetParent(SheepGrp.transform);

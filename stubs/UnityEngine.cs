@@ -37,9 +37,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { Host.destroys.Add((Time.time + t, obj)); }
 		public static void DestroyImmediate(Object obj) { Host.Kill(obj); }
 
-		public static Object Instantiate(Object original) { return Host.Clone(original, null, null); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Host.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Host.Clone(original, position, rotation); }
 	}
 
