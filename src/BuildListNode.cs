@@ -152,7 +152,7 @@ public class BuildListNode : MonoBehaviour {
                 int buildNum = 0;
                 // Only building IDs 0 to 9 are counted. The same loop in UpdateButtonGray_Tensei
                 // and Buy_Tensei must stay in step with this one.
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < buildManager.BUILD_INFO_MAX; i++)
                 {
                     if (buildManagerScript.GetLevel(i) > 0)
                     {
@@ -197,9 +197,8 @@ public class BuildListNode : MonoBehaviour {
 
     void UpdateButtonGray_Build()
     {
-        // Level 100 is the cap. Buy, SetCost and CreateTarineText use the same 100, so change them
-        // together.
-        if (buildManagerScript.GetLevel(ID) >= 100)
+        // BUILD_LEVEL_MAX is the cap, as in Buy, SetCost and CreateTarineText.
+        if (buildManagerScript.GetLevel(ID) >= buildManager.BUILD_LEVEL_MAX)
         {
             buttonGray.enabled = true;
             markImageObj.enabled = false;
@@ -232,7 +231,7 @@ public class BuildListNode : MonoBehaviour {
 
     void UpdateButtonGray_Hand()
     {
-        if (handManagerScript.GetLevel(ID) >= 100)
+        if (handManagerScript.GetLevel(ID) >= handManager.HAND_LEVEL_MAX)
         {
             buttonGray.enabled = true;
             markImageObj.enabled = false;
@@ -474,7 +473,7 @@ public class BuildListNode : MonoBehaviour {
 
         // 鍛えているBuildの数
         int activeBuild = 0;
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < buildManager.BUILD_INFO_MAX; i++)
         {
             if (buildManagerScript.GetLevel(i) > 0)
             {
@@ -592,7 +591,7 @@ public class BuildListNode : MonoBehaviour {
         switch (type)
         {
             case ShopType.SHOP_BUILD:
-                if (buildManagerScript.GetLevel(ID) >= 100)
+                if (buildManagerScript.GetLevel(ID) >= buildManager.BUILD_LEVEL_MAX)
                 {
                     // "ー" stands in for the price once the entry is maxed. The early return skips
                     // the numeric format below.
@@ -602,7 +601,7 @@ public class BuildListNode : MonoBehaviour {
                 cost = buildManagerScript.GetCost(ID, (int)buildManagerScript.GetLevel(ID));
                 break;
             case ShopType.SHOP_HAND:
-                if (handManagerScript.GetLevel(ID) >= 100)
+                if (handManagerScript.GetLevel(ID) >= handManager.HAND_LEVEL_MAX)
                 {
                     costText.text = "ー";
                     return;
@@ -654,7 +653,7 @@ public class BuildListNode : MonoBehaviour {
         switch (type)
         {
             case ShopType.SHOP_BUILD:
-                if (buildManagerScript.GetLevel(ID) >= 100)
+                if (buildManagerScript.GetLevel(ID) >= buildManager.BUILD_LEVEL_MAX)
                 {
                     return;
                 }
@@ -662,7 +661,7 @@ public class BuildListNode : MonoBehaviour {
                 break;
             // Note:メソッドNameHandとなっているが，タップのアップグレードを示すと前提で書くので注意
             case ShopType.SHOP_HAND:
-                if (handManagerScript.GetLevel(ID) >= 100)
+                if (handManagerScript.GetLevel(ID) >= handManager.HAND_LEVEL_MAX)
                 {
                     return;
                 }
@@ -795,7 +794,7 @@ public class BuildListNode : MonoBehaviour {
     {
         // 鍛えているBuildの数
         int activeBuild = 0;
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < buildManager.BUILD_INFO_MAX; i++)
         {
             if (buildManagerScript.GetLevel(i) > 0)
             {
@@ -847,7 +846,7 @@ public class BuildListNode : MonoBehaviour {
         switch (type)
         {
             case ShopType.SHOP_BUILD:
-                if (buildManagerScript.GetLevel(ID) >= 100)
+                if (buildManagerScript.GetLevel(ID) >= buildManager.BUILD_LEVEL_MAX)
                 {
                     return;
                 }
@@ -865,7 +864,7 @@ public class BuildListNode : MonoBehaviour {
                 break;
             // Note:メソッドNameHandとなっているが，タップを仕様する値を意味するので注意
             case ShopType.SHOP_HAND:
-                if (handManagerScript.GetLevel(ID) >= 100)
+                if (handManagerScript.GetLevel(ID) >= handManager.HAND_LEVEL_MAX)
                 {
                     return;
                 }
@@ -1000,13 +999,13 @@ public class BuildListNode : MonoBehaviour {
         {
             case ShopType.SHOP_BUILD:
                 
-                if (buildManagerScript.GetLevel(ID) >= 100)
+                if (buildManagerScript.GetLevel(ID) >= buildManager.BUILD_LEVEL_MAX)
                 {
                     return;
                 }
                 break;
             case ShopType.SHOP_HAND:
-                if (handManagerScript.GetLevel(ID) >= 100)
+                if (handManagerScript.GetLevel(ID) >= handManager.HAND_LEVEL_MAX)
                 {
                     return;
                 }

@@ -12,9 +12,9 @@ public class TrophyManager : MonoBehaviour {
 
     public GameObject goldHornPrefab;
 
-    public TrophyNeedData[] trophyNeedData = new TrophyNeedData[12];
+    public TrophyNeedData[] trophyNeedData = new TrophyNeedData[TROPHY_INFO_MAX];
 
-    public TrophyInfo[] trophyInfo = new TrophyInfo[12];
+    public TrophyInfo[] trophyInfo = new TrophyInfo[TROPHY_INFO_MAX];
 
     bool[] isFirstOpenMenu = new bool[5];
 
@@ -154,7 +154,7 @@ public class TrophyManager : MonoBehaviour {
                     int skillNum = 0;
                     // The upper bound is a fixed skill count; a skill counts once it has any level
                     // above zero.
-                    for (int i = 0; i < 23; i++) {
+                    for (int i = 0; i < skillManager.SKILL_INFO_MAX; i++) {
                         if (skillManagerScript.GetLevel(i) > 0) {
                             skillNum++;
                         }
@@ -199,7 +199,7 @@ public class TrophyManager : MonoBehaviour {
                     return handManagerScript.GetIsFirstHand((int)GetLevel(trophyIndex));
                 case ACHIEVEMENT_CONDITION.SKILL_NUM:
                     int skillNum = 0;
-                    for (int i = 0; i < 23; i++) {
+                    for (int i = 0; i < skillManager.SKILL_INFO_MAX; i++) {
                         if (skillManagerScript.GetLevel(i) > 0) {
                             skillNum++;
                         }

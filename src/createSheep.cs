@@ -123,13 +123,13 @@ public class createSheep : MonoBehaviour
         }
 
         // 変数がオーバーフローされた時の対策おーばーふろーさんバイバイ
-        if(sheepCount > 99999999999999999999999m)
+        if(sheepCount > gameManager.decimalMax)
         {
-            sheepCount = 99999999999999999999999m;
+            sheepCount = gameManager.decimalMax;
         }
-        if(sumSheepCount > 99999999999999999999999m)
+        if(sumSheepCount > gameManager.decimalMax)
         {
-            sumSheepCount = 99999999999999999999999m;
+            sumSheepCount = gameManager.decimalMax;
         }
 
         // GameCenterスコア送信をチェック
@@ -214,9 +214,9 @@ public class createSheep : MonoBehaviour
         // タップした数を増やしちゃう
         tapNum++;
 
-        if(tapNum > 99999999999999999999999m)
+        if(tapNum > gameManager.decimalMax)
         {
-            tapNum = 99999999999999999999999m;
+            tapNum = gameManager.decimalMax;
         }
 
         // 羊を増やすー
@@ -305,9 +305,9 @@ public class createSheep : MonoBehaviour
         sheepCount -= killCount;
         consumeSheepCount += killCount;
 
-        if(consumeSheepCount > 99999999999999999999999m)
+        if(consumeSheepCount > gameManager.decimalMax)
         {
-            consumeSheepCount = 99999999999999999999999m;
+            consumeSheepCount = gameManager.decimalMax;
         }
 
         // sheepCountが０より小さくなったら０にする
@@ -341,8 +341,8 @@ public class createSheep : MonoBehaviour
     {
         tenseiNum++;
 
-		// Kept at or below 999999999 so it stays within int.
-		tenseiNum = Mathf.Clamp(tenseiNum, 0, 999999999);
+		// Kept at or below intMax so it stays within int.
+		tenseiNum = Mathf.Clamp(tenseiNum, 0, gameManager.intMax);
     }
 
     // 転生されたときに呼ばれるリセット関数

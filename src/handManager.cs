@@ -259,6 +259,6 @@ public class handManager : MonoBehaviour {
 		public int timingChangeLv;
 		public int checkIndex;
 
-		public int[] timingList = new int[100];
+		public int[] timingList = new int[HAND_LEVEL_MAX];
 	}
 }

@@ -462,14 +462,14 @@ public class sheepManager : MonoBehaviour {
 	{
 		adsSheepTapNum += addNum;
         // Keeps the counter in 0..999,999,999, which fits in the int that PlayerPrefs stores.
-        adsSheepTapNum = Mathf.Clamp(adsSheepTapNum, 0, 999999999);
+        adsSheepTapNum = Mathf.Clamp(adsSheepTapNum, 0, gameManager.intMax);
 	}
 
 	//クリック回数を加算
 	public void AddAngelSheepTapNum(int addNum)
 	{
 		angelSheepTapNum += addNum;
-        angelSheepTapNum = Mathf.Clamp(angelSheepTapNum, 0, 999999999);
+        angelSheepTapNum = Mathf.Clamp(angelSheepTapNum, 0, gameManager.intMax);
 	}
 
 	//クリック回数を返す
