@@ -66,25 +66,25 @@ public class TrophyManager : MonoBehaviour {
     /// Returns the raw stored level, which can equal the table length once a trophy is maxed;
     /// callers clamp before indexing with it.
     /// </summary>
-    public ulong GetLevel(int buildIndex) {
-        return trophyInfo[buildIndex].level;
+    public ulong GetLevel(int trophyIndex) {
+        return trophyInfo[trophyIndex].level;
     }
 
     //必要ゴールデンホーン数を返す(生成用)
-    public int GetGoldHoen(int buildIndex) {
+    public int GetGoldHoen(int trophyIndex) {
         // Past the last level the final entry is reused, so a maxed trophy still reports a horn
         // count instead of indexing past the table.
-        if (trophyInfo[buildIndex].level < (ulong)GetTrophyLevelMax(buildIndex)) {
-            return trophyNeedData[buildIndex].GetGoldHorn[trophyInfo[buildIndex].level];
+        if (trophyInfo[trophyIndex].level < (ulong)GetTrophyLevelMax(trophyIndex)) {
+            return trophyNeedData[trophyIndex].GetGoldHorn[trophyInfo[trophyIndex].level];
         } else {
-            return trophyNeedData[buildIndex].GetGoldHorn[GetTrophyLevelMax(buildIndex) - 1];
+            return trophyNeedData[trophyIndex].GetGoldHorn[GetTrophyLevelMax(trophyIndex) - 1];
         }
     }
 
-    public void CreateGoldHorn(int buildIndex) {
+    public void CreateGoldHorn(int trophyIndex) {
         // Unlike GetGoldHoen this indexes by the raw level with no clamp, so it must be called
         // before AddLevel and only while level is below the table length.
-        for (int i = 0; i < trophyNeedData[buildIndex].GetGoldHorn[trophyInfo[buildIndex].level]; i++) {
+        for (int i = 0; i < trophyNeedData[trophyIndex].GetGoldHorn[trophyInfo[trophyIndex].level]; i++) {
             GameObject gh = Instantiate(goldHornPrefab);
             // Passing false keeps the prefab's local layout instead of preserving world position
             // under the canvas.
@@ -92,8 +92,8 @@ public class TrophyManager : MonoBehaviour {
         }
     }
 
-    public void AddLevel(int buildIndex) {
-        trophyInfo[buildIndex].level++;
+    public void AddLevel(int trophyIndex) {
+        trophyInfo[trophyIndex].level++;
     }
 
     //トロフィー名取得

@@ -265,55 +265,55 @@ public class buildManager : MonoBehaviour
         // With the default id of -1 every building is added up; any other id gives that one
         // building. The formula is add × level × skill multiplier × rebirth rate. During fever it
         // is also multiplied by the loading-fever rate or the fever rate, whichever applies.
-        decimal tensei = 0;
+        decimal value = 0;
 
         if (id == -1)
         {
             for (int i = 0; i < BUILD_INFO_MAX; ++i)
             {
-                decimal temp = (decimal)buildInfo[i].add * buildInfo[i].level;
+                decimal baseAdd = (decimal)buildInfo[i].add * buildInfo[i].level;
                 decimal mul = (decimal)skillManagerScript.GetMultiValue(buildInfo[i].skillID);
 
 				if(!adsManagerScript.GetIsFever())
 				{
-                	tensei += temp * mul * (decimal)skillManagerScript.GetTenseiLeveLRate();
+                	value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate();
 				}
 				else
 				{
 					if(adsManagerScript.GetIsLoadingFever())
 					{
-						tensei += temp * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeLoadingFeverRate();
+						value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeLoadingFeverRate();
 					}
 					else
 					{
-						tensei += temp * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeFeverRate();
+						value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeFeverRate();
 					}
 				}
             }
         }
         else
         {
-            decimal temp = (decimal)buildInfo[id].add * buildInfo[id].level;
+            decimal baseAdd = (decimal)buildInfo[id].add * buildInfo[id].level;
             decimal mul = (decimal)skillManagerScript.GetMultiValue(buildInfo[id].skillID);
 
 			if(!adsManagerScript.GetIsFever())
 			{
-            	tensei += temp * mul * (decimal)skillManagerScript.GetTenseiLeveLRate();
+            	value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate();
 			}
 			else
 			{
 				if(adsManagerScript.GetIsLoadingFever())
 				{
-					tensei += temp * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeLoadingFeverRate();
+					value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeLoadingFeverRate();
 				}
 				else
 				{
-					tensei += temp * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeFeverRate();
+					value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTimeFeverRate();
 				}
 			}
         }
 
-        return tensei;
+        return value;
     }
 
 	public bool GetIsFirstBuild(int index)
@@ -461,11 +461,11 @@ public class buildManager : MonoBehaviour
 					panelData.name = "ReviewPanel";
 
 					// レビューウィンドウにテキストも作って表示してしまう
-					GameObject TEMP = Instantiate(adsTextPrefab);
-					TEMP.transform.SetParent(panelData.transform, false);
+					GameObject adsText = Instantiate(adsTextPrefab);
+					adsText.transform.SetParent(panelData.transform, false);
 					// Places the ad text 204 units below the panel center.
-					TEMP.transform.localPosition -= new Vector3(0, 204, 0);
-					TEMP.GetComponent<AdsSheepText>().SetText(reviewWindowText);
+					adsText.transform.localPosition -= new Vector3(0, 204, 0);
+					adsText.GetComponent<AdsSheepText>().SetText(reviewWindowText);
                 }
 
 			}

@@ -128,9 +128,9 @@ public class gameManager : MonoBehaviour {
 			SetIsHelp(true);
 		}else if(isCreateLoginWindow){
 			//並んだらこの下のメニュー
-			GameObject add = Instantiate(loginWindowPrehab);
-			add.transform.SetParent (GameObject.Find ("Canvas").transform, false);
-			add.name = "AdsPanel";
+			GameObject loginWindow = Instantiate(loginWindowPrehab);
+			loginWindow.transform.SetParent (GameObject.Find ("Canvas").transform, false);
+			loginWindow.name = "AdsPanel";
 		}
 	}
 	
@@ -295,9 +295,9 @@ public class gameManager : MonoBehaviour {
 			SaveAll();
 			sheepManagerScript.SetBackGroundTime(GameObject.Find("TimeManager").GetComponent<TimeManager>().GetNowTime());
 			isBackGround = true;
-			localNotification l = GameObject.Find("localNotification").GetComponent<localNotification>();
-			int serihu = UnityEngine.Random.Range(0, l.GetMessageMax());
-			l.addLocalNotification(serihu, (int)pushTime);
+			localNotification notification = GameObject.Find("localNotification").GetComponent<localNotification>();
+			int serihu = UnityEngine.Random.Range(0, notification.GetMessageMax());
+			notification.addLocalNotification(serihu, (int)pushTime);
 		}
 	}
 

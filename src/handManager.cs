@@ -57,13 +57,13 @@ public class handManager : MonoBehaviour {
 
 	decimal PowerDecimal(decimal baseNum, decimal pow) {
 
-		decimal a = 1;
+		decimal num = 1;
 		// Whole-number exponents only; a fractional pow is effectively rounded up, and zero or
 		// less returns 1.
 		for (; pow > 0; pow--) {
-			a *= baseNum;			
+			num *= baseNum;			
 		}
-		return a;
+		return num;
 	}
 
 	public decimal GetCost(int index, int lv) {
@@ -79,12 +79,12 @@ public class handManager : MonoBehaviour {
 	}
 
 
-	public ulong GetLevel(int buildIndex) {
-		return handInfo[buildIndex].level;
+	public ulong GetLevel(int handIndex) {
+		return handInfo[handIndex].level;
 	}
 
-	public void AddLevel(int buildIndex) {
-		handInfo[buildIndex].level++;
+	public void AddLevel(int handIndex) {
+		handInfo[handIndex].level++;
 	}
 
 	//要するに、1個1個の積算ではなくて、鉄の剣とか、の複数の積算ですかな
@@ -97,28 +97,28 @@ public class handManager : MonoBehaviour {
 
 				// Per hand: add times level times its skill multiplier times the tensei rate, then
 				// times the fever rate matching the current fever state.
-				decimal x = (decimal)handInfo[i].add * handInfo[i].level;
-				decimal y = (decimal)skillManagerScript.GetMultiValue(handInfo[i].skillID);
+				decimal baseAdd = (decimal)handInfo[i].add * handInfo[i].level;
+				decimal mul = (decimal)skillManagerScript.GetMultiValue(handInfo[i].skillID);
 
 				if (!adsManagerScript.GetIsFever()) {
-					value += x * y * (decimal)skillManagerScript.GetTenseiLeveLRate();
+					value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate();
 				}else if (adsManagerScript.GetIsLoadingFever()) {		//フィーバーコストを払っていたら
-					value += x * y * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapLoadingFeverRate();
+					value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapLoadingFeverRate();
 				}else {
-					value += x * y * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapFeverRate();
+					value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapFeverRate();
 				}
 			}
 		}else {
 
-			decimal x = (decimal)handInfo[id].add * handInfo[id].level;
-			decimal y = (decimal)skillManagerScript.GetMultiValue(handInfo[id].skillID);
+			decimal baseAdd = (decimal)handInfo[id].add * handInfo[id].level;
+			decimal mul = (decimal)skillManagerScript.GetMultiValue(handInfo[id].skillID);
 
 			if (!adsManagerScript.GetIsFever()) {
-				value += x * y * (decimal)skillManagerScript.GetTenseiLeveLRate();
+				value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate();
 			}else if (adsManagerScript.GetIsLoadingFever()) {		//フィーバーコストを払っていたら
-				value += x * y * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapLoadingFeverRate();
+				value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapLoadingFeverRate();
 			}else {
-				value += x * y * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapFeverRate();
+				value += baseAdd * mul * (decimal)skillManagerScript.GetTenseiLeveLRate() * (decimal)adsManagerScript.GetTapFeverRate();
 			}
 		}
 
@@ -133,8 +133,8 @@ public class handManager : MonoBehaviour {
 		handInfo[index].isFirstBuild = true;
 	}
 
-	public Sprite GetMenuIconSprite(int buildIndex) {
-		return menuIconSprite[buildIndex];
+	public Sprite GetMenuIconSprite(int handIndex) {
+		return menuIconSprite[handIndex];
 	}
 
 	public void TenseiReset() {

@@ -753,12 +753,12 @@ public class sheep : MonoBehaviour {
         if (moveTime > 0.03f)
         {
             //横に移動
-            float a = UnityEngine.Random.Range(-1.0f, 1.0f);
-            newPosition.x = basePosition.x + a;
+            float offsetX = UnityEngine.Random.Range(-1.0f, 1.0f);
+            newPosition.x = basePosition.x + offsetX;
 
             //大きさを設定
-            float b = UnityEngine.Random.Range(-1.0f, 1.0f);
-            newScale = new Vector3(baseScale.x + b, baseScale.y + b, baseScale.z);
+            float scaleOffset = UnityEngine.Random.Range(-1.0f, 1.0f);
+            newScale = new Vector3(baseScale.x + scaleOffset, baseScale.y + scaleOffset, baseScale.z);
 
             //時間を初期化
             moveTime = 0.0f;
@@ -851,12 +851,12 @@ public class sheep : MonoBehaviour {
 				movePower.y = startPower.y;
 				
 				//高さ抑える
-				float a = 10.0f;
+				float groundShift = 10.0f;
 				if(UnityEngine.Random.Range(0.0f,100.0f) < 70.0f)
 				{
-					a *= -1.0f;
+					groundShift *= -1.0f;
 				}
-				ground += a;
+				ground += groundShift;
 			}
         }
 

@@ -99,7 +99,7 @@ public class sheepManager : MonoBehaviour {
     //ある程度重かったら羊を減らして対応する
     void CheckLimit()
     {
-        bool a = false;
+        bool isReduce = false;
 
         int maxLv = sheepMax;
 
@@ -108,20 +108,20 @@ public class sheepManager : MonoBehaviour {
         {
             //羊を減らす
             sheepMax = 1000;
-            a = true;
+            isReduce = true;
         }
         if (FPS.fps < 10 && sheepMax > 500)
         {
             //羊を減らす
             sheepMax = 500;
-            a = true;
+            isReduce = true;
         }
 
         //データはそのままで減らすので
-        if (a)
+        if (isReduce)
         {
             //減らす数
-            int h = sheepCount - sheepMax;
+            int deleteNum = sheepCount - sheepMax;
 
             int hitCount = 0;
             //見つけたオブジェを取得
@@ -132,7 +132,7 @@ public class sheepManager : MonoBehaviour {
                 //コンポーネントを取得
                 if (findObj.GetComponent<sheep>().GetIsDelete() == false)
                 {
-                    if (hitCount < h)
+                    if (hitCount < deleteNum)
                     {
                         findObj.GetComponent<sheep>().OnIsDelete();
                         hitCount += 1;
@@ -166,14 +166,14 @@ public class sheepManager : MonoBehaviour {
         //自分より多い場合再び生成を行う
         if (createNum > sheepCount)
         {
-            int ccc = 0;
+            int generateCount = 0;
             //回すと時間がかかるので上限を超えたら抜ける
             while (createNum > sheepCount)
             { 
                 Generate();
-                ccc += 1;
+                generateCount += 1;
 
-                if (ccc > oneCreateMax)
+                if (generateCount > oneCreateMax)
                 {
                     break;
                 }
