@@ -138,8 +138,7 @@ public class AdManager : MonoBehaviour {
 	
 	public void ShowVideo()
 	{
-		int index = -1;
-		index = GetVideoIndex();
+		int index = GetVideoIndex();
 
 		if( index == -1 ) return;
 
@@ -155,9 +154,7 @@ public class AdManager : MonoBehaviour {
 		Debug.Log("ShowInterstitial");
 
 	
-		int index = -1;
-	
-		index = GetInterstitialIndex();
+		int index = GetInterstitialIndex();
 		Debug.Log("Index : " + index.ToString());
 		
 		// This needs at least one interstitial entry, since an empty list makes this line throw.

@@ -273,9 +273,7 @@ public class createSheep : MonoBehaviour
         }
         if (sheepPerTapText != null)
         {
-            decimal tap = (Decimal)(0);
-            tap += handManagerScript.GetTotalAddPerTap();
-            sheepPerTapText.text = tap.ToString("N0");
+            sheepPerTapText.text = handManagerScript.GetTotalAddPerTap().ToString("N0");
         }
     }
 

@@ -101,8 +101,6 @@ public class sheepManager : MonoBehaviour {
     {
         bool isReduce = false;
 
-        int maxLv = sheepMax;
-
         //FPSが20未満だった場合
         if (FPS.fps < 20 && FPS.fps > 10 && sheepMax > 1000)
         {
